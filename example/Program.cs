@@ -1,5 +1,6 @@
 // The start: builds, in code, the objects that the scripts look up, then runs frames on the engine
 // stand-in (stubs/UnityEngine) with the keys and pointer of each typed line.
+using System.Globalization;
 using UnityEngine;
 
 public static class Example
@@ -109,7 +110,7 @@ public static class Example
         var (keys, frames, pointer) = (new List<KeyCode>(), 1, Input.mousePosition);
         for (int i = 0; i < words.Length; i++)
         {
-            if (words[i] == "mouse" && i + 2 < words.Length && float.TryParse(words[i + 1], out var x) && float.TryParse(words[i + 2], out var y))
+            if (words[i] == "mouse" && i + 2 < words.Length && float.TryParse(words[i + 1], CultureInfo.InvariantCulture, out var x) && float.TryParse(words[i + 2], CultureInfo.InvariantCulture, out var y))
             {
                 pointer = new Vector3(x, y, 0);
                 i += 2;
@@ -131,7 +132,7 @@ public static class Example
             return;
         }
         var tools = Enumerable.Range(0, 4).Select(player.transform.GetChild).Where(t => t.gameObject.activeSelf).Select(t => t.gameObject.name);
-        Console.WriteLine($"t={Time.time:F2} position={player.transform.position} velocity={player.GetComponent<Rigidbody>().velocity} " +
+        Console.WriteLine($"t={Time.time.ToString("F2", CultureInfo.InvariantCulture)} position={player.transform.position} velocity={player.GetComponent<Rigidbody>().velocity} " +
             $"facing={(player.transform.eulerAngles.y > 90 ? "right" : "left")} jumping={player.GetComponent<Animator>().GetBool("Jumping")} tools=[{string.Join(", ", tools)}]");
     }
 

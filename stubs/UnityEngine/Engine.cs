@@ -24,6 +24,7 @@ namespace UnityEngine
             Physics.ignored.Clear();
             Physics.contacts.Clear();
             Input.Press();
+            Input.mousePosition = Vector3.zero;
             Time.time = 0;
             quit = false;
         }

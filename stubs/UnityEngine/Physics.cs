@@ -92,7 +92,7 @@ namespace UnityEngine
         internal static void Step(float seconds)
         {
             var boxes = Boxes().ToList();
-            foreach (var body in boxes.Select(b => b.GetComponent<Rigidbody>()).Where(r => r != null).Distinct())
+            foreach (var body in Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody>()).Where(r => r != null))
             {
                 if (body.useGravity) body.velocity.y -= 9.81f * seconds;
                 body.transform.position += body.velocity * seconds;
