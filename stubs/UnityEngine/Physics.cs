@@ -124,7 +124,7 @@ namespace UnityEngine
             }
             contacts = now;
 
-            var solid = boxes.Where(b => !b.isTrigger && b.enabled && b.gameObject.activeInHierarchy).ToList();
+            var solid = Boxes().Where(b => !b.isTrigger).ToList();
             foreach (var moving in solid.Where(b => b.GetComponent<Rigidbody>() != null))
                 foreach (var still in solid.Where(b => b.GetComponent<Rigidbody>() == null && !ignored.Contains((moving, b))))
                 {
