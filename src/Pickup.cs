@@ -25,8 +25,6 @@ public class Pickup : MonoBehaviour
         {
             if (pickup == "Screwdriver")
             {
-                // Activates the tool child only; the held-tool flags in the player script are not
-                // set here.
                 GameObject.FindGameObjectWithTag("Player").transform.GetChild(0).gameObject.SetActive(true);
             }
             else if(pickup == "Weldtorch")
@@ -41,7 +39,9 @@ public class Pickup : MonoBehaviour
             {
                 GameObject.FindGameObjectWithTag("Player").transform.GetChild(3).gameObject.SetActive(true);
             }
-       
+            // The player's own pickup then shows that tool alone and marks it as held.
+            collision.collider.SendMessage("OnTriggerEnter", GetComponent<Collider>());
+
             // Destroyed on any player contact, even when the tag matches no tool.
             Destroy(gameObject);
         }

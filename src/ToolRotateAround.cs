@@ -15,7 +15,7 @@ public class ToolRotateAround : MonoBehaviour
     {
         // Rotation.x is a quaternion component, not an angle in degrees, so the step is a small
         // fraction.
-        transform.RotateAround(Vector3.zero, Vector3.forward, Mount.transform.rotation.x - transform.rotation.x);
+        transform.RotateAround(Vector3.zero, Vector3.right, Mount.transform.rotation.x - transform.rotation.x);
         Debug.Log(" " + Mount.transform.eulerAngles.x + "  " + transform.eulerAngles.x);
     }
 }

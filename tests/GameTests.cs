@@ -178,14 +178,13 @@ public class GameTests
     }
 
     [Fact]
-    public void ToolTurnsAroundTheOriginAfterTheMount()
+    public void ToolTurnsAroundTheOriginUntilItMatchesTheMount()
     {
         var tool = Named("Turning tool").transform;
-        Play("60");
+        Play("1200");
+        Assert.Equal(30, tool.eulerAngles.x, 1);
         var position = tool.position;
-        Assert.Equal(Math.Sqrt(13), Math.Sqrt(position.x * position.x + position.y * position.y), 3);
-        var turned = (Math.Atan2(position.y, position.x) - Math.Atan2(3, 2)) * 180 / Math.PI;
-        Assert.Equal(60 * Math.Sin(Math.PI / 12), turned, 1);
+        Assert.Equal(Math.Sqrt(13), Math.Sqrt(position.x * position.x + position.y * position.y + position.z * position.z), 3);
     }
 
     [Fact]

@@ -70,6 +70,7 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
+        public void SendMessage(string methodName, object value) => Engine.Send(gameObject, methodName, value);
 
         internal Component Clone(GameObject owner)
         {
