@@ -4,12 +4,11 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, bool> bools = new();
-        readonly Dictionary<string, float> floats = new();
 
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.GetValueOrDefault(name);
-        public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.GetValueOrDefault(name);
+        /// <summary>Nothing is animated here, and nothing reads the value back.</summary>
+        public void SetFloat(string name, float value) { }
     }
 
     public class AudioClip : Object { }

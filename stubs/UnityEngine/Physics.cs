@@ -16,7 +16,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public bool useGravity = true;
     }
 
     public class Collision
@@ -94,7 +93,7 @@ namespace UnityEngine
             var boxes = Boxes().ToList();
             foreach (var body in Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody>()).Where(r => r != null))
             {
-                if (body.useGravity) body.velocity.y -= 9.81f * seconds;
+                body.velocity.y -= 9.81f * seconds;
                 body.transform.position += body.velocity * seconds;
             }
 
