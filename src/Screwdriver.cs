@@ -10,7 +10,6 @@ public class Screwdriver : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-		AudioSource clip = GetComponent<AudioSource>();
 	}
 
     // Update is called once per frame
